@@ -134,11 +134,13 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
 	void initMTGSDK ()
 	{
+		MintegralManager.initMTGSDK (MTGSDKAppIDForAndroid, MTGSDKApiKeyForAndroid);
 	}
 
 	public void requesMTGtInteractiveAds ()
 	{
 		UnityEngine.Debug.Log ("garvotro requesMTGtInteractiveAds ");
+		MintegralManager.loadInterActiveAd (_adUnitDict [InterActive] [0]);
 	}
 
 	public bool shouldRecoverSound = false;
@@ -147,6 +149,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	{
 		UnityEngine.Debug.Log ("garvotro showMTGtInteractiveAds ");
 		disableSound ();
+		MintegralManager.showInterActiveAd (_adUnitDict [InterActive] [0]);
 	}
 
 	public void disableSound ()
@@ -167,7 +170,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
 	public bool isMTGInteractiveAdsReady ()
 	{
-		bool ret = false;
+		bool ret = MintegralManager.isInterActiveAdReady (_adUnitDict [InterActive] [0]);
 		return ret;
 	}
 
@@ -249,6 +252,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		// set-up below all call into it.
 		androidAdTypeInit ();
 		_viidleRewardStart ();
+		_viidleInterstitialStart ();
 
 		loadBanner ();
 
@@ -568,6 +572,11 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	/// </summary>
 	public void initRectangle ()
 	{
+		rectangleView = new BannerView (getAdConst (RAD_CONST.AdMobNativeUnitId), AdSize.MediumRectangle, AdPosition.Center);
+		rectangleView.OnAdLoaded += HandleRectangleOnAdLoaded;
+		rectangleView.OnAdFailedToLoad += HandleRectangleOnAdFailedToLoad;
+		rectangleView.LoadAd (new AdRequest ());
+		rectangleView.Hide ();
 	}
 
 
