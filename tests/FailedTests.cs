@@ -74,6 +74,24 @@ public class FailedTests : GameTest
 	}
 
 	[Fact]
+	public void SkippingAClearedStageKeepsItClearedAndAClearAfterASkipOnlyPlaysTheClear()
+	{
+		Progress(1);
+		OpenFailed();
+		Run("tap SkipSprite", "click Skip", "wait 0.2");
+		Assert.Equal(StageState.Cleared, GameDataManager.GameData.stages[0].StageState);
+		OpenFailed(2);
+		Run("tap SkipSprite", "click Skip", "wait 4");
+		Run("click Stage2", "wait 1", "add Success", "click StageSelect");
+		var mark = Mark;
+		Run("wait 4");
+		Assert.Equal(StageState.Cleared, GameDataManager.GameData.stages[1].StageState);
+		Assert.Equal(3, GameDataManager.GameData.ViewedStageCount);
+		Assert.Equal("Clear", GameObject.Find("Stage2").GetComponent<Animator>().state);
+		Assert.DoesNotContain("se_stageAppear", Since(mark));
+	}
+
+	[Fact]
 	public void CloseSkipShowsTheSpriteAgainAfterAMoment()
 	{
 		OpenFailed();

@@ -1,3 +1,4 @@
+using UnityEngine;
 using Xunit;
 
 public class StageTests : GameTest
@@ -37,8 +38,11 @@ public class StageTests : GameTest
 	public void ShareTextIsInTheCurrentLanguageWithBothLinks()
 	{
 		Assert.Equal("I cleared radish stage 12! iOS: " + Const.ShareURLiOS + " Android: " + Const.ShareURLAndroid, Const.ShareText(12));
-		DataManager.Save(Const.LanguageDataTypeTag, (int) LanguageDataType.Japan);
+		Application.systemLanguage = SystemLanguage.Japanese;
 		LanguageManager.Instance.UpdateLang();
 		Assert.StartsWith("ダイコンステージ12をクリア！", Const.ShareText(12));
+		DataManager.Save(Const.LanguageDataTypeTag, (int) LanguageDataType.ChineseTraditional);
+		LanguageManager.Instance.UpdateLang();
+		Assert.StartsWith("我通關了蘿蔔第12關", Const.ShareText(12));
 	}
 }
