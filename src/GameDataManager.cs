@@ -3,7 +3,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// ステージ表(Resources/Data/StageTable)と保存した進行状態からゲームデータを作る
+/// ステージ表と保存した進行状態からゲームデータを作る
+/// ステージ表はResources/Data/StageTableにあり、一行に「高さ(タブ)ブロック数(タブ)スキップ可(1か0)」
 /// </summary>
 public static class GameDataManager
 {

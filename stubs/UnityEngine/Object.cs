@@ -271,7 +271,7 @@ namespace UnityEngine
 		public Vector3 localPosition;
 		public Vector3 localScale = new Vector3(1f, 1f, 1f);
 
-		public Transform parent { get => parentTransform; set => SetParent(value, true); }
+		public Transform parent => parentTransform;
 
 		public int childCount => children.Count;
 

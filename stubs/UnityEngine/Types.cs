@@ -271,7 +271,6 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		public AudioClip clip;
 		public bool mute;
 		bool paused;
 
