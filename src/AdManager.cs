@@ -164,6 +164,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	{
 		if (shouldRecoverSound) {
 			SoundManager.Instance.EnabledSound = true;
+			shouldRecoverSound = false;
 		}
 	}
 

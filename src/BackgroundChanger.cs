@@ -12,6 +12,7 @@ public class BackgroundChanger : MonoBehaviour
     float threshold80;
     float lerp;
     int material_TexLerp;
+    int lerpCount;
 
     void Awake()
     {
@@ -63,9 +64,10 @@ public class BackgroundChanger : MonoBehaviour
 
     IEnumerator Lerp(Material m, float to, float duration)
     {
+        var count = ++lerpCount;
         var from = m.GetFloat(material_TexLerp);
         var t = 0.0f;
-        while (t < 1.0f)
+        while (t < 1.0f && count == lerpCount)
         {
             t += Time.smoothDeltaTime / duration;
             lerp = Mathf.Lerp(from, to, t);

@@ -125,7 +125,7 @@ public class FailedManager : MonoBehaviour
 			return;
 		}
 
-		continueTimer	+= Time.fixedDeltaTime;
+		continueTimer	+= Time.deltaTime;
 		gauge.offsetMax = Vector2Extensions.SetX(gauge.offsetMax, - gaugeSize * Mathf.InverseLerp(0, continueTime, continueTimer));
 		if(continueTimer < continueTime)
 		{

@@ -43,7 +43,7 @@ public class ReviewDialogManager : MonoBehaviour
 	/// </summary>
 	private void Update()
 	{
-		if( Input.GetKey(KeyCode.Escape) == true )
+		if( Input.GetKeyDown(KeyCode.Escape) == true )
 		{
 			Review(false);
 			canvasAnimator.SetTrigger("End");

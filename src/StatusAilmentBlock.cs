@@ -9,15 +9,15 @@ public abstract class StatusAilmentBlock : MonoBehaviour
         if (enable)
             return;
 
-        enable = true;
-
-        collider.transform.FindComponent<Girl>(girl => Begin(girl));
+        collider.transform.FindComponent<Girl>(girl => { enable = true; Begin(girl); });
     }
 
     private void OnTriggerExit(Collider collider)
     {
-        enable = false;
-        collider.transform.FindComponent<Girl>(girl => End(girl));
+        if (!enable)
+            return;
+
+        collider.transform.FindComponent<Girl>(girl => { enable = false; End(girl); });
     }
 
     virtual protected void Begin(Girl girl)

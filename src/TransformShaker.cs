@@ -8,12 +8,14 @@ public class TransformShaker : MonoBehaviour
     public float distanceY = 1.0f;
     public int shakeCount = 3;
     Vector3 position;
+    int shaking;
 
     public void Shake() => StartCoroutine(Lerp());
 
     IEnumerator Lerp()
     {
-        position = transform.position;
+        if (shaking++ == 0)
+            position = transform.position;
 
         var t = 0.0f;
         while (t < 1.0f)
@@ -27,6 +29,7 @@ public class TransformShaker : MonoBehaviour
             yield return null;
         }
 
+        shaking--;
         transform.position = position;
     }
 }

@@ -32,7 +32,7 @@ public class FailedTests : GameTest
 		OpenFailed();
 		var gauge = Failed.gauge;
 		Run("wait 1");
-		Assert.InRange(gauge.offsetMax.x, -500f * 62 * 0.02f / 3f, -500f * 60 * 0.02f / 3f);
+		Assert.InRange(gauge.offsetMax.x, -500f * 62 / 60 / 3f, -500f * 60 / 60 / 3f);
 		Assert.False(GameManager.Instance.girl.IsDead);
 		Run("wait 2");
 		Assert.Equal(-500f, gauge.offsetMax.x);

@@ -24,6 +24,21 @@ public class StageTests : GameTest
 	}
 
 	[Fact]
+	public void OnlyTheGirlStartsAndEndsABlock()
+	{
+		Run("load Stage", "exit Slip");
+		Assert.Equal((-9.81f, 10f, 1f), (Girl.gravity, Girl.power, Girl.withstandTime));
+		var slip = GameObject.Find("Slip");
+		var other = new GameObject("Other").AddComponent<Collider>();
+		slip.SendMessage("OnTriggerEnter", other);
+		Run("enter Slip");
+		Assert.Equal(5f, Girl.power);
+		slip.SendMessage("OnTriggerExit", other);
+		Run("enter Slip", "exit Slip");
+		Assert.Equal((-9.81f, 10f, 1f), (Girl.gravity, Girl.power, Girl.withstandTime));
+	}
+
+	[Fact]
 	public void RoughnessChangesThePowerOfEachClimbAndResetsIt()
 	{
 		Run("load Stage", "enter Roughness", "key Space");

@@ -183,6 +183,9 @@ namespace UnityEngine
 
 		public static bool GetKey(KeyCode key) => held.Contains(key);
 
+		/// <summary>A key the host holds goes down and up within that one frame.</summary>
+		public static bool GetKeyDown(KeyCode key) => held.Contains(key);
+
 		/// <summary>Holds the key down for the next frame (for the host).</summary>
 		public static void Hold(KeyCode key) => held.Add(key);
 	}
