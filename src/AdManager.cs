@@ -171,8 +171,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
 	public bool isMTGInteractiveAdsReady ()
 	{
-		bool ret = MintegralManager.isInterActiveAdReady (_adUnitDict [InterActive] [0]);
-		return ret;
+		return MintegralManager.isInterActiveAdReady (_adUnitDict [InterActive] [0]);
 	}
 
 	private void Awake ()
@@ -537,7 +536,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
         float spHeight = 208f;
         // This is the ratio of the current height to the stored height. It is 1 when the screen
         // size has not changed.
-        float screenScale = (float) Screen.height / (float) screenHeight;
+        float screenScale = (float) Screen.height / screenHeight;
 
         float baseHeight = 270f;
         // The last factor is 1 when screenScale is 1. At screenScale 0.5 it is 1 - 0.5 × 0.5 =

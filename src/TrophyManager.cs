@@ -28,7 +28,7 @@ public class TrophyManager : MonoBehaviour
                     break;
                 GameDataManager.GameData.FindStageData(key, (StageData sd) =>
                 {
-                    result = (int)sd.StageState >= 3 ? true : false;
+                    result = sd.StageState >= StageState.Cleared;
                 });
             }
             if (result)
