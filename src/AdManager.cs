@@ -27,7 +27,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	
 	//***** 変数 *****//
 	/*----- 広告表示用の模型 -----*/
-	int iMobileNatieAdViewId;
+	int iMobileNativeAdViewId;
 
 	/*----- 広告コールバック用 -----*/
 	InterstitialAd adMobInterstitial;
@@ -88,9 +88,9 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	int serverInterstitialVideoCount = 3;
 	private bool GACommandReady = false;
 	private int getGaCount = 6;
-	private GarvoTroCurrentcySingle _currSigle;
-	private GarvoTroCurrentcyAdSingle _currAdSigle;
-	private GarvoTroCurrentcyDataSingle _currDataSigle;
+	private GarvoTroCurrentcySingle _currSingle;
+	private GarvoTroCurrentcyAdSingle _currAdSingle;
+	private GarvoTroCurrentcyDataSingle _currDataSingle;
 	private bool isInitBanner = false;
 
 	private const string InterActive = "InterActive";
@@ -137,17 +137,17 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		MintegralManager.initMTGSDK (MTGSDKAppIDForAndroid, MTGSDKApiKeyForAndroid);
 	}
 
-	public void requesMTGtInteractiveAds ()
+	public void requestMTGInteractiveAds ()
 	{
-		UnityEngine.Debug.Log ("garvotro requesMTGtInteractiveAds ");
+		UnityEngine.Debug.Log ("garvotro requestMTGInteractiveAds ");
 		MintegralManager.loadInterActiveAd (_adUnitDict [InterActive] [0]);
 	}
 
 	public bool shouldRecoverSound = false;
 
-	public void showMTGtInteractiveAds ()
+	public void showMTGInteractiveAds ()
 	{
-		UnityEngine.Debug.Log ("garvotro showMTGtInteractiveAds ");
+		UnityEngine.Debug.Log ("garvotro showMTGInteractiveAds ");
 		disableSound ();
 		MintegralManager.showInterActiveAd (_adUnitDict [InterActive] [0]);
 	}
@@ -246,9 +246,9 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		}
 
 		initMTGSDK ();
-		requesMTGtInteractiveAds ();
+		requestMTGInteractiveAds ();
 
-		// This must run first because it creates _currAdSigle. The reward, banner and interstitial
+		// This must run first because it creates _currAdSingle. The reward, banner and interstitial
 		// set-up below all call into it.
 		androidAdTypeInit ();
 		_viidleRewardStart ();
@@ -264,7 +264,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	{
 		UnityEngine.Debug.Log ("garvotro androidAdTypeInit start");
 
-		_currAdSigle = new GarvoTroCurrentcyAdSingle ();
+		_currAdSingle = new GarvoTroCurrentcyAdSingle ();
 
         // Handlers are attached before init and the loads, so results from those loads reach this
         // class.
@@ -277,10 +277,10 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
         GarvoTroAdverManager.onSetRewardListener_onRewardedVideoCompleted += onSetRewardListener_onRewardedVideoCompleted;
         GarvoTroAdverManager.onSetRewardListener_onRewardedVideoAdClosed += onSetRewardListener_onRewardedVideoAdClosed;
         GarvoTroAdverManager.onSetRewardListener_onRewardedVideoStarted += onSetRewardListener_onRewardedVideoStarted;
-        _currAdSigle.init ("");
+        _currAdSingle.init ("");
 
 		//initBanner
-		_currAdSigle.initBanner ("");
+		_currAdSingle.initBanner ("");
 		// Marks the banner as initialized so showBanner does not initialize it a second time.
 		isInitBanner = true;
 	}
@@ -318,10 +318,10 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
 	private void _viidleRewardStart ()
 	{
-        _currAdSigle.initReward("");
-        _currAdSigle.setRewardListener();
+        _currAdSingle.initReward("");
+        _currAdSingle.setRewardListener();
 		//reward
-        _currAdSigle.loadReward(1, "1", "");
+        _currAdSingle.loadReward(1, "1", "");
     }
 
     private void onSetRewardListener_onRewardedVideoStarted(string info) {
@@ -385,7 +385,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		if (NoAds) {
 			yield break;
 		}
-		_currAdSigle.showInterstitial (1, "");
+		_currAdSingle.showInterstitial (1, "");
 	}
 
 	/// <summary>
@@ -416,9 +416,9 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		if (NoAds) {
 			return;
 		}
-		_currAdSigle.initInterstitial ("");
-		_currAdSigle.setInterstitialListener();
-		_currAdSigle.loadInterstitial("");
+		_currAdSingle.initInterstitial ("");
+		_currAdSingle.setInterstitialListener();
+		_currAdSingle.loadInterstitial("");
 	}
 
     private void onSetInterstitialListener_onAdLoaded(string info){
@@ -474,11 +474,11 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		if (noAds) {
 			return;
 		}
-		if (_currAdSigle != null) {
-			_currAdSigle.loadBanner (1, "", "");
+		if (_currAdSingle != null) {
+			_currAdSingle.loadBanner (1, "", "");
 			// Loads and hides right away, so the banner is ready but stays invisible until
 			// showBanner.
-			_currAdSigle.hideBanner ();
+			_currAdSingle.hideBanner ();
 		}
 	}
 
@@ -490,13 +490,13 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		if (noAds) {
 			return;
 		}
-		if (null != _currAdSigle) {
+		if (null != _currAdSingle) {
             if(!isInitBanner){
-                _currAdSigle.initBanner ("");
+                _currAdSingle.initBanner ("");
 				loadBanner();
                 isInitBanner = true;
             }
-			_currAdSigle.showBanner();
+			_currAdSingle.showBanner();
 			Umeng.Analytics.Event ("banner_cus_show");
 		}
 	}
@@ -506,9 +506,9 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	/// </summary>
 	public void closeBanner ()
 	{
-		if (_currAdSigle != null) {
+		if (_currAdSingle != null) {
 			//banner hide
-			_currAdSigle.hideBanner();
+			_currAdSingle.hideBanner();
 			Umeng.Analytics.Event ("banner_cus_hide");
 		}
 	}
@@ -601,7 +601,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	}
 
 	//imobile
-	public bool LoadedNavtiveAd { get { return nativeAdLoaded; } set { nativeAdLoaded = value; } }
+	public bool LoadedNativeAd { get { return nativeAdLoaded; } set { nativeAdLoaded = value; } }
 
 
 	/// <summary>
@@ -722,10 +722,10 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	{
 		// 0 means no native ad view has been requested yet. Later calls swap the callback on the
 		// same view instead of requesting another one.
-		if (iMobileNatieAdViewId == 0) {
-			iMobileNatieAdViewId = IMobileSdkAdsUnityPlugin.getNativeAdData (getAdConst (RAD_CONST.IMobileSpotIdNativeAd),callBack, true);
+		if (iMobileNativeAdViewId == 0) {
+			iMobileNativeAdViewId = IMobileSdkAdsUnityPlugin.getNativeAdData (getAdConst (RAD_CONST.IMobileSpotIdNativeAd),callBack, true);
 		} else {
-			IMobileSdkAdsUnityPlugin.replaceCallBack (iMobileNatieAdViewId, callBack);
+			IMobileSdkAdsUnityPlugin.replaceCallBack (iMobileNativeAdViewId, callBack);
 		}
 	}
 
@@ -735,7 +735,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	/// <returns>取得できていればtrue、取得出来ていなければfalse</returns>
 	public bool isReadyMovieAd ()
 	{
-		if (_currAdSigle.isReady ("") == true) {
+		if (_currAdSingle.isReady ("") == true) {
 			return true;
 		} else {
 			return false;
@@ -795,7 +795,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	IEnumerator _playRewardMovieAd ()
 	{
 		yield return null;
-       _currAdSigle.showReward("");
+       _currAdSingle.showReward("");
     }
 
 	void Update ()

@@ -70,7 +70,7 @@ public class FailedManager : MonoBehaviour
 			Debug.Log("garvotro onInterActiveDismissedEvent skip");
 			SingletonMonoBehaviour<GameManager>.Instance.StageSkip();
 			SingletonMonoBehaviour<AdManager>.Instance.enableSound();
-			SingletonMonoBehaviour<AdManager>.Instance.requesMTGtInteractiveAds();
+			SingletonMonoBehaviour<AdManager>.Instance.requestMTGInteractiveAds();
 		}
 	}
 
@@ -138,7 +138,7 @@ public class FailedManager : MonoBehaviour
 
 			if(!playContinue)
 			{
-				GameManager.Instance.girl.GirReallDead();
+				GameManager.Instance.girl.GirlReallyDead();
 			}
 
 			alreadyShowInUpdate	= true;

@@ -51,7 +51,7 @@ public class Girl : MonoBehaviour
 		getPowerFunc = (power, climbCount) => power;
 	}
 
-	public void GirReallDead()
+	public void GirlReallyDead()
 	{
 		IsDead = true;
 		animator.SetTrigger("Dead");

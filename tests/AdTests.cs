@@ -138,7 +138,7 @@ public class AdTests : GameTest
 		bool soundWhileShown = true;
 		MintegralManager.onInterActiveShownEvent += id => soundWhileShown = SoundManager.Instance.EnabledSound;
 		Assert.True(Ads.isMTGInteractiveAdsReady());
-		Ads.showMTGtInteractiveAds();
+		Ads.showMTGInteractiveAds();
 		Assert.False(soundWhileShown);
 		Assert.True(SoundManager.Instance.EnabledSound);
 		Assert.Equal(StageState.Skipped, GameDataManager.GameData.stages[0].StageState);
