@@ -55,6 +55,14 @@ public static class GameDataManager
 		return gameData.stages[gameData.ViewedStageCount - 1];
 	}
 
+	/// <summary>
+	/// The index of the stage chosen on the stage select, else of the last stage opened.
+	/// </summary>
+	public static int SelectedStageIndex()
+	{
+		return LocalCacheManager.Load(Const.SelectStageTag, FirstViewStageData()).Index;
+	}
+
 	public static void Save(GameData gameData)
 	{
 		LocalCacheManager.Save(Const.RadishGameDataTag, gameData.stages.Select(stage => stage.StageState).ToArray());

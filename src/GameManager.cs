@@ -16,7 +16,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 	/// </summary>
 	public StageData StageData
 	{
-		get { return GameDataManager.GameData.stages[LocalCacheManager.Load(Const.SelectStageTag, GameDataManager.FirstViewStageData()).Index]; }
+		get { return GameDataManager.GameData.stages[GameDataManager.SelectedStageIndex()]; }
 	}
 
 	/// <summary>
@@ -42,7 +42,7 @@ public class GameManager : SingletonMonoBehaviour<GameManager>
 	public void StageSkip()
 	{
 		var gameData = GameDataManager.GameData;
-		var stageData = gameData.stages[StageData.Index];
+		var stageData = gameData.stages[GameDataManager.SelectedStageIndex()];
 		if (stageData.StageState < StageState.Skipped)
 		{
 			stageData.StageState = StageState.Skipped;

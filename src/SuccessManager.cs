@@ -14,7 +14,7 @@ public class SuccessManager : SingletonMonoBehaviour<SuccessManager>
 	private void Awake()
 	{
 		var gameData = GameDataManager.GameData;
-		var stageData = gameData.stages[LocalCacheManager.Load(Const.SelectStageTag, GameDataManager.FirstViewStageData()).Index];
+		var stageData = gameData.stages[GameDataManager.SelectedStageIndex()];
 		if (stageData.StageState == StageState.Opened)
 		{
 			gameData.FindStageData(stageData.Index + 1, next => next.StageState = StageState.Opened);
