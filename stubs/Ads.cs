@@ -236,7 +236,7 @@ namespace jp.co.imobile.sdkads.android.unity
 
 	public static class NativeUtils
 	{
-		public static float getPointHeight() => Screen.height / (Screen.dpi / 160f);
+		public static float getPointHeight() => IMobileSdkAdsUnityPlugin.getImobileScreenHeight(Screen.height);
 	}
 }
 

@@ -129,8 +129,9 @@ namespace UnityEngine.Purchasing
 		public void RestoreTransactions(Action<bool> callback)
 		{
 			Console.WriteLine("[Store] restoring purchases");
-			foreach (var product in UnityPurchasing.paid ? products.all : new List<Product>())
-				listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
+			if (UnityPurchasing.paid)
+				foreach (var product in products.all)
+					listener.ProcessPurchase(new PurchaseEventArgs { purchasedProduct = product });
 			callback(true);
 		}
 	}
